@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Clicker
 {
@@ -152,9 +151,7 @@ namespace Clicker
 			if(watchingVideo)
 			{
 				// The rewarded flag is checked before the closed flag, so a frame with both set
-				// fires the reward and clears watchingVideo before the close branch can run. That
-				// close branch is then skipped for the rest of the session, so no replacement
-				// video is requested and no canceled event is sent.
+				// fires the reward and clears watchingVideo before the close is handled.
 				if(_videoCompleted)
 				{
 					Core.Analytics.SendVideoAdsEvent(placement, AdsResult.watched, objectId);
@@ -164,17 +161,19 @@ namespace Clicker
 					callback = null;
 					watchingVideo = false;
 				}
-				// A close with no reward first reloads the rewarded video, then reports it as
-				// canceled and drops the callback.
-				if(_videoClosed)
-				{
-			        RequestRewardBasedVideo();
+			}
+			// Every close reloads the rewarded video, in this frame or a later one; only a close
+			// with no reward is reported as canceled, and it drops the callback.
+			if(_videoClosed)
+			{
+				_videoClosed = false;
+		        RequestRewardBasedVideo();
 
+				if(watchingVideo)
 					Core.Analytics.SendVideoAdsEvent(placement, AdsResult.canceled, objectId);
 
-					callback = null;
-					watchingVideo = false;
-				}
+				callback = null;
+				watchingVideo = false;
 			}
 		}
 

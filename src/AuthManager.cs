@@ -6,7 +6,6 @@ using PlayFab;
 using PlayFab.ClientModels;
 using Swensen;
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 namespace Clicker {
     /// <summary>

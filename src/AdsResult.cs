@@ -1,0 +1,8 @@
+namespace Clicker
+{
+    public enum AdsResult
+    {
+        watched,
+        canceled
+    }
+}

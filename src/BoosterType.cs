@@ -1,0 +1,10 @@
+namespace Clicker
+{
+    public enum BoosterType
+    {
+        BubbleTime,
+        CreaturesDiscount,
+        Income,
+        IncomeX4
+    }
+}

@@ -1,0 +1,3 @@
+namespace Clicker {
+    public delegate void OnAuthComplete(bool success);
+}

@@ -1,0 +1,6 @@
+namespace Clicker
+{
+    public enum UpgradeType
+    {
+    }
+}
