@@ -28,7 +28,7 @@ namespace AudienceNetwork
 
         public void Show()
         {
-            Console.WriteLine("Audience Network rewarded video shown");
+            Console.WriteLine("Facebook Audience Network rewarded video shown");
             loaded = false;
             if (!ViewerClosesEarly)
                 RewardedVideoAdComplete?.Invoke();
@@ -57,7 +57,7 @@ namespace AudienceNetwork
 
         public void Show()
         {
-            Console.WriteLine("Audience Network interstitial shown");
+            Console.WriteLine("Facebook Audience Network interstitial shown");
             loaded = false;
             InterstitialAdDidClose?.Invoke();
         }
