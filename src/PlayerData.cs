@@ -44,16 +44,8 @@ namespace Clicker {
         /// A new player, at Version 0 so that any save made elsewhere wins over it.
         /// </summary>
         public void DefaultStart() {
-            Version = 0;
-            StarterPack = 0;
-            GlobalVersion = 76;
-            MoneySoft = BigInt.Parse("0");
-            MoneyHard = BigInt.Parse("0");
-            NoAds = 0;
-            Timers = new PlayerTimers();
-            Missions = new MissionsSave();
-            PlanetsSave = new PlanetsSave();
-            DefaultData = true;
+            CopyPlayerFrom(new PlayerData {GlobalVersion = 76, DefaultData = true});
+            Init();
         }
 
         public void CopyPlayerFrom(PlayerData pd) {
