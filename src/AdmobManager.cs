@@ -203,7 +203,7 @@ namespace Clicker
 
         public void ShowRewarded(Action successCallback, AdsPlacement placement, string objectId)
 		{
-            if (IsVideoReady(placement))
+            if (IsRewardedReady)
 			{
 				callback = successCallback;
 				this.placement = placement;
@@ -226,7 +226,7 @@ namespace Clicker
 
         public void ShowSimpleAd(AdsPlacement placement, string objectId)
         {
-            if (IsVideoReady(placement))
+            if (IsSimpleReady)
             {
                 this.placement = placement;
                 this.objectId = objectId;
@@ -255,6 +255,7 @@ namespace Clicker
 
         private void HandleSimpleBasedVideoClosed(object sender, EventArgs e)
         {
+            interstitial.Destroy();
             RequestInterstitial();
             // Every interstitial close is reported as canceled, using the placement and id saved
             // by the last ShowSimpleAd call.

@@ -156,7 +156,7 @@ namespace Clicker {
                            string y = result.Data["show_banner_on_planets_android"];
                            if (!string.IsNullOrEmpty(y)) {
                                string[] ys = y.Split(',');
-                               if (ys != null) {
+                               if (ys != null && Core.Banner != null) {
                                    int[] zs = new int[ys.Length];
                                    for (int i = 0; i < ys.Length; i++) {
                                        string s = ys[i];

@@ -46,6 +46,13 @@ namespace Clicker.Tests
             Assert.Equal("AA", Game.Shown(lines));
             Assert.Equal(2, Game.Count(lines, "result=watched"));
             Assert.Equal(0, Game.Count(lines, "result=canceled"));
+
+            // The viewer closes the video a frame after its reward.
+            GoogleMobileAds.Api.MobileAds.ViewerClosesLater = true;
+            Game.ShowRewarded(1);
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.Close();
+            Application.RunFrame();
+            Assert.Equal("A", Game.Shown(Game.ShowRewarded(1)));
         }
 
         [Fact]

@@ -35,6 +35,7 @@ namespace Clicker.Tests
                 PlayFabClientAPI.TitleData[key] = value;
             UnityEngine.Advertisements.Advertisement.ViewerClosesEarly = false;
             GoogleMobileAds.Api.MobileAds.ViewerClosesEarly = false;
+            GoogleMobileAds.Api.MobileAds.ViewerClosesLater = false;
             output = new StringWriter();
             Console.SetOut(output);
             Core core = new GameObject("Core").AddComponent<Core>();

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads service (AdMob): a load makes an ad ready, a show uses it up
-// and raises the ad's events at once, as watched to the end unless ViewerClosesEarly is set.
+// and raises the ad's events at once, as watched to the end unless ViewerClosesEarly is set, and
+// closed then unless ViewerClosesLater is set.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -8,6 +9,8 @@ namespace GoogleMobileAds.Api
     {
         // Set by the caller to have the next rewarded videos closed before their end.
         public static bool ViewerClosesEarly;
+        // Set by the caller to leave the next rewarded videos open until it calls Close.
+        public static bool ViewerClosesLater;
 
         public static void Initialize(string appId)
         {
@@ -48,6 +51,11 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
+        public void Destroy()
+        {
+            loaded = false;
+        }
+
         public void Show()
         {
             Console.WriteLine("AdMob interstitial shown");
@@ -79,6 +87,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             if (!MobileAds.ViewerClosesEarly)
                 OnAdRewarded?.Invoke(this, new Reward());
+            if (!MobileAds.ViewerClosesLater)
+                Close();
+        }
+
+        public void Close()
+        {
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
