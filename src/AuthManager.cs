@@ -118,21 +118,21 @@ namespace Clicker {
                            break;
                        }
                        case "alternate_ads_after_n_show_android": {
-                           int x = 0;
-                           int.TryParse(result.Data["alternate_ads_after_n_show_android"], out x);
+                           int alternateNumber = 0;
+                           int.TryParse(result.Data["alternate_ads_after_n_show_android"], out alternateNumber);
                            // Zero is accepted here, unlike the period and monster id below, which
                            // must be positive.
-                           if (x >= 0 && Core.Ads != null) {
-                               Core.Ads.UpdateAlternateNumber(x);
+                           if (alternateNumber >= 0 && Core.Ads != null) {
+                               Core.Ads.UpdateAlternateNumber(alternateNumber);
                            }
 
                            break;
                        }
                        case "show_ads_after_n_actions_android": {
-                           int x = 0;
-                           int.TryParse(result.Data["show_ads_after_n_actions_android"], out x);
-                           if (x > 0 && Core.PeriodicAds != null) {
-                               Core.PeriodicAds.UpdatePeriod(x);
+                           int period = 0;
+                           int.TryParse(result.Data["show_ads_after_n_actions_android"], out period);
+                           if (period > 0 && Core.PeriodicAds != null) {
+                               Core.PeriodicAds.UpdatePeriod(period);
                            }
 
                            break;
@@ -140,10 +140,10 @@ namespace Clicker {
                        case "show_ads_after_n_actions_ios":
                            break;
                        case "show_banner_from_monster_android": {
-                           int x = 0;
-                           int.TryParse(result.Data["show_banner_from_monster_android"], out x);
-                           if (x > 0 && Core.Banner != null) {
-                               Core.Banner.SetMonsterId(x);
+                           int monsterId = 0;
+                           int.TryParse(result.Data["show_banner_from_monster_android"], out monsterId);
+                           if (monsterId > 0 && Core.Banner != null) {
+                               Core.Banner.SetMonsterId(monsterId);
                            }
 
                            break;
@@ -153,18 +153,15 @@ namespace Clicker {
                        // Comma-separated planet ids, for example "2,5,7" gives {2, 5, 7}; an entry
                        // that fails to parse becomes planet 0.
                        case "show_banner_on_planets_android": {
-                           string y = result.Data["show_banner_on_planets_android"];
-                           if (!string.IsNullOrEmpty(y)) {
-                               string[] ys = y.Split(',');
-                               if (ys != null && Core.Banner != null) {
-                                   int[] zs = new int[ys.Length];
-                                   for (int i = 0; i < ys.Length; i++) {
-                                       string s = ys[i];
-                                       int z = 0;
-                                       int.TryParse(s, out z);
-                                       zs[i] = z;
+                           string planetList = result.Data["show_banner_on_planets_android"];
+                           if (!string.IsNullOrEmpty(planetList)) {
+                               string[] planetIds = planetList.Split(',');
+                               if (planetIds != null && Core.Banner != null) {
+                                   int[] planets = new int[planetIds.Length];
+                                   for (int i = 0; i < planetIds.Length; i++) {
+                                       int.TryParse(planetIds[i], out planets[i]);
                                    }
-                                   Core.Banner.SetPlanets(zs);
+                                   Core.Banner.SetPlanets(planets);
                                }
                            }
                            break;
