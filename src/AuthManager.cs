@@ -266,9 +266,7 @@ namespace Clicker {
                 File.WriteAllText(filePath, json);
             }
             catch (Exception e) {
-                if (e != null) {
-                    Debug.LogError(e.Message);
-                }
+                Debug.LogError(e.Message);
             }
         }
 
@@ -294,9 +292,7 @@ namespace Clicker {
                 }
             }
             catch (Exception e) {
-                if (e != null) {
-                    Debug.LogError(e.Message);
-                }
+                Debug.LogError(e.Message);
             }
         }
     }
