@@ -81,7 +81,7 @@ namespace Clicker
             }
         }
 
-        string SimpleBannerId
+        string InterstitialId
         {
             get
             {
@@ -246,14 +246,14 @@ namespace Clicker
         {
             // A new InterstitialAd is built for each load, and the close handler is attached to
             // each new instance.
-            interstitial = new InterstitialAd(SimpleBannerId);
-            interstitial.OnAdClosed += HandleSimpleBasedVideoClosed;
+            interstitial = new InterstitialAd(InterstitialId);
+            interstitial.OnAdClosed += HandleInterstitialClosed;
             // Create an empty ad request.
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);
         }
 
-        private void HandleSimpleBasedVideoClosed(object sender, EventArgs e)
+        private void HandleInterstitialClosed(object sender, EventArgs e)
         {
             interstitial.Destroy();
             RequestInterstitial();
